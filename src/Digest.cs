@@ -185,6 +185,8 @@ namespace DigestMaker
         {
             // ワークフォルダ内の jpeg ファイル一覧を取得する
             String[] jpegList = Directory.GetFiles(workFolder + @"\" + movieName, "*", SearchOption.AllDirectories);
+            // 1秒1コマで抽出したファイル数（再生時間の秒数）
+            movieFileCnt = jpegList.Length;
             
             // 画像コマ数
             int frameCnt = (col * row);
@@ -217,7 +219,6 @@ namespace DigestMaker
             } // end if
 
             // 近似したファイルのインデックスを求めて tmpimg+num+".jpg" に追加
-            movieFileCnt = jpegList.Length;
             int indexFrame = 1;
             // Spacing between picked frames. With 100 files and a 6x6 grid: 100 / 35 = 2, so
             // frames 1, 3, 5 ... 69 are used. With fewer than 35 files, idx is 0 and the same
@@ -281,7 +282,7 @@ namespace DigestMaker
             {
                 try
                 {
-                    inImg = new Bitmap(workFolder + @"\" + movieName + @"\" + inImgFN);
+                    inImg = new Bitmap(Path.GetFullPath(workFolder + @"\" + movieName + @"\" + inImgFN));
                 }
                 catch (Exception)
                 {
@@ -330,9 +331,8 @@ namespace DigestMaker
             // The measured width of the title places the running time just to its right.
             SizeF sizeT = canvas.MeasureString(title, fntTitle);
             Font DateFnt = new Font(fntTitle.Name, 9, FontStyle.Regular);
-            // Running time is the file count read as seconds. At frameCnt frames per second this
-            // is frameCnt times the real length. Example: 36 cells and 360 files give 00:06:00,
-            // while the movie is 10 s long.
+            // Running time is the count of the one-frame-per-second files, taken before any second
+            // extraction, read as seconds.
             canvas.DrawString("（" + (new TimeSpan(0, 0, movieFileCnt)).ToString() + "）", DateFnt, new SolidBrush(clrTitle), 10f + sizeT.Width, 12);
 
             Font genInfoFnt = new Font("メイリオ", 8);
@@ -349,7 +349,7 @@ namespace DigestMaker
 
             Bitmap outImg = img;
             // The digest is first written inside the work folder and then copied to its target.
-            outImg.Save(workFolder + @"\" + movieName + @"\tmp_" + movieName + ".jpg", ImageFormat.Jpeg);
+            outImg.Save(Path.GetFullPath(workFolder + @"\" + movieName + @"\tmp_" + movieName + ".jpg"), ImageFormat.Jpeg);
 
             // 上書き確認
             if (File.Exists(savePath + "\\" + movieName + ".jpg"))
