@@ -20,6 +20,7 @@ namespace DigestMaker.Tests
                 Assert.Equal(new Size(970, 818), digest.Size);
             }
             Assert.False(Directory.Exists(Path.Combine(Application.StartupPath, "works", "movie3")));
+            Directory.Delete(Path.GetDirectoryName(movie), true);
         }
 
         [Fact]
@@ -34,6 +35,7 @@ namespace DigestMaker.Tests
 
             // 3 s at one frame a second (ffmpeg may add one or two), not 36 frames a second.
             Assert.InRange(TestHelpers.Field<int>(digest, "movieFileCnt"), 3, 5);
+            Directory.Delete(Path.GetDirectoryName(movie), true);
         }
 
         [Fact]
@@ -59,6 +61,7 @@ namespace DigestMaker.Tests
             {
                 Assert.Equal(970, digest.Width);
             }
+            Directory.Delete(Path.GetDirectoryName(movie), true);
         }
     }
 }
