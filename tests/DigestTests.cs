@@ -19,7 +19,7 @@ namespace DigestMaker.Tests
             {
                 Assert.Equal(new Size(970, 818), digest.Size);
             }
-            Assert.False(Directory.Exists(Path.Combine(Application.StartupPath, "works", "movie3")));
+            Assert.False(Directory.Exists(Path.Combine(Application.StartupPath, "works", Path.GetFileNameWithoutExtension(movie))));
             Directory.Delete(Path.GetDirectoryName(movie), true);
         }
 

@@ -38,6 +38,7 @@ namespace DigestMaker.Tests
             Assert.Equal(100, Settings.Instance.ThumbHeight);
             Assert.Equal("Red", Settings.Instance.ClrStrBackground);
             Assert.False(Settings.Instance.SaveMoviePath);
+            File.Delete(path);
         }
 
         [Fact]
@@ -54,6 +55,7 @@ namespace DigestMaker.Tests
             Assert.Equal(4, TestHelpers.Field<NumericUpDown>(form, "numericUpDown_Row").Value);
             Assert.True(TestHelpers.Field<RadioButton>(form, "radioButton_saveDir_other").Checked);
             Assert.Equal("610 x 450 px", TestHelpers.Field<Label>(form, "label_DigestSize").Text);
+            File.Delete(path);
         }
     }
 }
