@@ -134,6 +134,7 @@ namespace DigestMaker
             // block the converter, and WaitForExit would never return.
             ps.StandardOutput.ReadToEnd();
             ps.WaitForExit();
+            ps.Dispose();
         }
     } // end Ffmpeg
 } // end DigestMaker

@@ -58,7 +58,19 @@ namespace DigestMaker
             // (6)非同期読み込み処理を終了し、読み込んだバイト数を取得する
             //    (呼び出し時に (Stream)ar.AsyncState でもOK)
             Stream st = (Stream)ar.AsyncState;
-            int readSize = st.EndRead(ar);
+            int readSize;
+            try
+            {
+                readSize = st.EndRead(ar);
+            }
+            catch (IOException)
+            {
+                return;
+            }
+            catch (WebException)
+            {
+                return;
+            }
 
             // (7)Webページからのデータの読み込みが終了したか
             if (readSize > 0)
@@ -86,14 +98,22 @@ namespace DigestMaker
 #region 正式コード
                 XmlDataDocument xD = new XmlDataDocument();
                 xD.XmlResolver = null;
-                xD.LoadXml(html);
+                try
+                {
+                    xD.LoadXml(html);
+                }
+                catch (XmlException)
+                {
+                    return;
+                }
 
                 string lastVer=xD.DocumentElement.GetElementsByTagName("ver").Item(0).InnerText;
                 string updateUrl = xD.DocumentElement.GetElementsByTagName("url").Item(0).InnerText;
                 string ver = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
                 if (lastVer != ver)
                 {
-                    ShowUpdateDialog(lastVer,ver,updateUrl);
+                    // 読み込みはスレッドプールで終わるため、ダイアログは UI スレッドで開く
+                    this.BeginInvoke(new MethodInvoker(delegate { ShowUpdateDialog(lastVer,ver,updateUrl); }));
                 }
 #endregion
             }
@@ -758,11 +778,11 @@ namespace DigestMaker
             label_preview.Font = (Font)fc.ConvertFromString(Settings.Instance.FntStrTitle);
             label_preview.ForeColor = (Color)cc.ConvertFromString(Settings.Instance.ClrStrTitle);
             label_preview.BackColor = (Color)cc.ConvertFromString(Settings.Instance.ClrStrBackground);
-            comboBox_savePath.Text = Settings.Instance.SavePath;
             if (Settings.Instance.SavePath == "")
             {
                 Settings.Instance.SavePath = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
             }
+            comboBox_savePath.Text = Settings.Instance.SavePath;
             if (Settings.Instance.SaveMoviePath == true)
             {
                 radioButton_saveDir_moviePath.Checked = true;
@@ -850,7 +870,8 @@ namespace DigestMaker
             if (bw_MakeImg.IsBusy != true)
             {
                 button_exec.Enabled = false;
-                bw_MakeImg.RunWorkerAsync(textBox_video_path.Lines);
+                // 空行は動画のパスではないので渡さない
+                bw_MakeImg.RunWorkerAsync(Array.FindAll(textBox_video_path.Lines, line => line.Trim().Length > 0));
                 formWorking = new Form_Working();
                 if ((formWorking.ShowDialog() == DialogResult.Cancel))
                 {
@@ -904,6 +925,11 @@ namespace DigestMaker
         {
             button_exec.Enabled = true;
             formWorking.Close();
+            // 例外で止まった場合は、残りのファイルが処理されていないことを知らせる
+            if (e.Error != null)
+            {
+                MessageBox.Show("処理を中断しました。\r\n" + e.Error.Message);
+            }
         }
         private void _makeImg(string moviePath)
         {

@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -61,6 +62,35 @@ namespace DigestMaker.Tests
             {
                 Assert.Equal(970, digest.Width);
             }
+            Directory.Delete(Path.GetDirectoryName(movie), true);
+        }
+
+        [Fact]
+        public void Batch_TellsTheUser_WhenADigestCannotBeSaved()
+        {
+            Settings.SetDefault();
+            string movie = TestHelpers.MakeMovie(3);
+            Settings.Instance.SaveMoviePath = false;
+            Settings.Instance.SavePath = Path.Combine(Path.GetDirectoryName(movie), "gone");
+            Form_Main form = new Form_Main();
+            TestHelpers.Field<TextBox>(form, "textBox_video_path").Lines = new[] { movie };
+
+            bool told = false;
+            using (Timer timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm");
+                    if (box == null) return;
+                    told = true;
+                    box.Close();
+                };
+                timer.Start();
+                // The copy into the missing folder throws inside the worker.
+                TestHelpers.Call(form, "_doMakeImg");
+            }
+            Assert.True(told);
+            Directory.Delete(Path.Combine(Application.StartupPath, "works", Path.GetFileNameWithoutExtension(movie)), true);
             Directory.Delete(Path.GetDirectoryName(movie), true);
         }
     }
