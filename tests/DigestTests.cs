@@ -1,6 +1,5 @@
 using System.Drawing;
 using System.IO;
-using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -76,16 +75,9 @@ namespace DigestMaker.Tests
             TestHelpers.Field<TextBox>(form, "textBox_video_path").Lines = new[] { movie };
 
             bool told = false;
-            using (Timer timer = new Timer { Interval = 100 })
+            // Mono's MessageBox is a form of its own type.
+            using (TestHelpers.Answer<Form>(DialogResult.OK, f => told = true, f => f.GetType().Name == "MessageBoxForm"))
             {
-                timer.Tick += (s, e) =>
-                {
-                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm");
-                    if (box == null) return;
-                    told = true;
-                    box.Close();
-                };
-                timer.Start();
                 // The copy into the missing folder throws inside the worker.
                 TestHelpers.Call(form, "_doMakeImg");
             }

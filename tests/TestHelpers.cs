@@ -37,14 +37,14 @@ namespace DigestMaker.Tests
             return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
-        // Answers the next modal dialog of type T, shown on this thread, with the button that gives result,
-        // after handing the dialog to seen.
-        public static Timer Answer<T>(DialogResult result, Action<T> seen = null) where T : Form
+        // Answers the next modal dialog of type T (and, if given, that which picks), shown on this thread,
+        // with the button that gives result, after handing the dialog to seen.
+        public static Timer Answer<T>(DialogResult result, Action<T> seen = null, Func<T, bool> which = null) where T : Form
         {
             Timer timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
-                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (which == null || which(f)));
                 if (form == null) return;
                 timer.Stop();
                 seen?.Invoke(form);
