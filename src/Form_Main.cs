@@ -256,7 +256,7 @@ namespace DigestMaker
             this.button_exec.TabIndex = 0;
             this.button_exec.Text = "  開 始";
             this.button_exec.UseVisualStyleBackColor = true;
-            this.button_exec.Click += new System.EventHandler(this.button1_Click);
+            this.button_exec.Click += new System.EventHandler(this.button_exec_Click);
             // 
             // button_openFileDialog_Video
             // 
@@ -267,7 +267,7 @@ namespace DigestMaker
             this.button_openFileDialog_Video.TabIndex = 2;
             this.button_openFileDialog_Video.Text = "参照";
             this.button_openFileDialog_Video.UseVisualStyleBackColor = true;
-            this.button_openFileDialog_Video.Click += new System.EventHandler(this.button2_Click);
+            this.button_openFileDialog_Video.Click += new System.EventHandler(this.button_openFileDialog_Video_Click);
             // 
             // openFileDialog_Video
             // 
@@ -827,7 +827,7 @@ namespace DigestMaker
         }
 
         // openFileDialog_VideoのButton イベントハンドラ メソッド
-        private void button2_Click(object sender, System.EventArgs e)
+        private void button_openFileDialog_Video_Click(object sender, System.EventArgs e)
         {
             openFileDialog_Video.Title = "動画ファイルを選択してください";
 
@@ -853,7 +853,7 @@ namespace DigestMaker
         }
 
         // 開始ボタンのClickイベントハンドラ
-        private void button1_Click(object sender, System.EventArgs e)
+        private void button_exec_Click(object sender, System.EventArgs e)
         {
             _doMakeImg();
         }
