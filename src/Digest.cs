@@ -355,9 +355,8 @@ namespace DigestMaker
                 savePath = Path.GetDirectoryName(moviePath);
             }
 
-            Bitmap outImg = img;
             // The digest is first written inside the work folder and then copied to its target.
-            outImg.Save(Path.GetFullPath(workFolder + @"\" + movieName + @"\tmp_" + movieName + ".jpg"), ImageFormat.Jpeg);
+            img.Save(Path.GetFullPath(workFolder + @"\" + movieName + @"\tmp_" + movieName + ".jpg"), ImageFormat.Jpeg);
 
             // 上書き確認
             if (File.Exists(savePath + "\\" + movieName + ".jpg"))
