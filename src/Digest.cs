@@ -287,7 +287,7 @@ namespace DigestMaker
                 }
                 catch (Exception)
                 {
-                    // An unreadable frame ends the whole run here. Nothing is saved and the work
+                    // An unreadable frame ends this movie's digest here. Nothing is saved and the work
                     // folder is left in place.
                     MessageBox.Show(movieName + " は適切なファイルでは無いため処理できません。");
                     canvas.Dispose();
